@@ -29,7 +29,7 @@ public class tile : MonoBehaviour
         }
     }
 
-    public void OnTriggerExit(Collider other)
+    public void OnTriggerExit2D(Collider2D other)
     {
         act = false;
     }

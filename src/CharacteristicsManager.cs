@@ -203,8 +203,6 @@ public class CharacteristicsManager : MonoBehaviour
     public void updateHealth()
     {
         player.Health = (health + 1) / 2;
-        // Runs before maxHP is updated below, so HP refills to the previous maximum.
-        pc.ResetHP();
         if (player.Health > limite)
             player.Health = limite;
 
@@ -248,6 +246,8 @@ public class CharacteristicsManager : MonoBehaviour
         {
             pc.maxHP = 24;
         }
+        // HP refills to the new maximum.
+        pc.ResetHP();
 
         sprre[3].sprite = spr[player.Health + 4];
     }

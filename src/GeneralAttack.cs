@@ -8,8 +8,8 @@ public class GeneralAttack : MonoBehaviour
     private int _attackLife;
     private int _damage;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs inside Instantiate, before the caller's setters
+    void Awake()
     {
         // Default lifetime of 60 fixed steps.
         _attackLife = 60;

@@ -120,6 +120,13 @@ public class GameTests
         Assert.True(Distance() < start);
         Assert.True(PlayUntil('.', () => HP(pc) < 16) > 30);
         Assert.Equal(16 - (8 + ganesh.GetComponent<Characteristics>().Strength), HP(pc));
+
+        // A strike lives 500 steps, not the default 60.
+        GameObject strike = GameObject.FindGameObjectWithTag("MonsterAttack");
+        Play(new string('.', 100));
+        Assert.True(strike);
+        Play(new string('.', 500));
+        Assert.False(strike);
     }
 
     [Fact]

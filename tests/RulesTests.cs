@@ -45,6 +45,16 @@ public class RulesTests
     }
 
     [Fact]
+    public void HealthChangesRefillHPToTheNewMaximum()
+    {
+        mod.addSomething(7);
+        Assert.Equal((18, 18), (cha.pc.maxHP, GameTests.HP(cha.pc)));
+        for (int i = 0; i < 4; i++)
+            mod.addSomething(8);
+        Assert.Equal((14, 14), (cha.pc.maxHP, GameTests.HP(cha.pc)));
+    }
+
+    [Fact]
     public void MonsterStatsScaleTheLevelsByOneAndAHalfTruncatedTowardZero()
     {
         (player.Strength, player.Attacks, player.Health, player.Speed) = (-3, 3, 1, 2);

@@ -13,7 +13,7 @@ namespace UnityEngine
 
         // Objects in the scene, children included, and the prefabs kept out of it.
         public static List<GameObject> scene = new List<GameObject>();
-        public static List<GameObject> prefabs = new List<GameObject>();
+        internal static List<GameObject> prefabs = new List<GameObject>();
         internal static List<Object> destroyed = new List<Object>();
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 

@@ -189,7 +189,7 @@ public class GaneshController : MonoBehaviour
     // Endure the appropriate HP lost when taking a damage
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (HP >= 0 && other.tag.Equals("PlayerAttack"))
+        if (HP > 0 && other.tag.Equals("PlayerAttack"))
         {
             HP -= other.gameObject.GetComponent<GeneralAttack>().GetDamage();
             Debug.Log(gameObject.name + " -> HP: " + HP + "/" + maxHP);

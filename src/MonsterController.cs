@@ -124,7 +124,7 @@ public class MonsterController : MonoBehaviour
     // Endure the appropriate HP lost when taking a damage
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (HP >= 0 && other.tag.Equals("PlayerAttack"))
+        if (HP > 0 && other.tag.Equals("PlayerAttack"))
         {
             HP -= other.gameObject.GetComponent<GeneralAttack>().GetDamage();
             Debug.Log(gameObject.name + " -> HP: " + HP + "/" + maxHP);

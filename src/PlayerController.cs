@@ -16,6 +16,7 @@ public class PlayerController : MonoBehaviour
 
     private int currentCooldown;
     private int HP;
+    private bool firePressed;
 
     // (0 = down, 1 = right, 2 = up, 3 = left)
     private int orientation;
@@ -69,6 +70,13 @@ public class PlayerController : MonoBehaviour
         return 120+tmp;
     }
 
+    // A press shows for one frame only, which may run no fixed step, so it is kept for the next one.
+    void Update()
+    {
+        if (Input.GetButtonDown("Fire1"))
+            firePressed = true;
+    }
+
     void FixedUpdate()
     {
         MovePlayer();
@@ -76,8 +84,9 @@ public class PlayerController : MonoBehaviour
         // Fire input is ignored while the cooldown is running.
         if (currentCooldown > 0)
             currentCooldown--;
-        else if (Input.GetButtonDown("Fire1")) 
+        else if (firePressed) 
             Attack();
+        firePressed = false;
     }
 
     public void ResetHP()

@@ -75,7 +75,8 @@ public class GameTests
     public void FireSpawnsAHitboxAheadOncePerCooldown()
     {
         player.GetComponent<Characteristics>().Strength = 2;
-        Play("d ");
+        // The press is kept for the next fixed step.
+        Play("d .");
         GameObject hit = GameObject.FindGameObjectWithTag("PlayerAttack");
         Assert.Equal(1.5f, hit.transform.position.x - player.transform.position.x, 1);
         Assert.Equal(3, hit.GetComponent<GeneralAttack>().GetDamage());

@@ -125,9 +125,9 @@ public class GaneshController : MonoBehaviour
             return;
         }
         Vector2 posPlayer = new Vector2(player.transform.position.x, player.transform.position.y);
-        Vector2 monsterMonster = new Vector2(transform.position.x, transform.position.y);
+        Vector2 posMonster = new Vector2(transform.position.x, transform.position.y);
 
-        Vector2 movement = posPlayer - monsterMonster;
+        Vector2 movement = posPlayer - posMonster;
 
         // No force is applied within 1 unit of the player.
         if (movement.SqrMagnitude() < 1)

@@ -60,9 +60,9 @@ public class MonsterController : MonoBehaviour
             return; 
         }
         Vector2 posPlayer = new Vector2(player.transform.position.x, player.transform.position.y);
-        Vector2 monsterMonster = new Vector2(transform.position.x, transform.position.y);
+        Vector2 posMonster = new Vector2(transform.position.x, transform.position.y);
 
-        Vector2 movement = posPlayer - monsterMonster;
+        Vector2 movement = posPlayer - posMonster;
 
         if (movement.SqrMagnitude() < 1)
             return;

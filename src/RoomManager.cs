@@ -25,10 +25,10 @@ public class RoomManager : MonoBehaviour
 
         // Spawn and gate objects are matched by name, e.g. room 2 uses Spawn_2 and Gate_2. With no
         // match, playerSpawn stays null.
-        GameObject[] rooms = GameObject.FindGameObjectsWithTag("Spawn");
-        foreach (GameObject room in rooms)
-            if (room.name.Equals("Spawn_" + roomID))
-                playerSpawn = room;
+        GameObject[] spawns = GameObject.FindGameObjectsWithTag("Spawn");
+        foreach (GameObject spawn in spawns)
+            if (spawn.name.Equals("Spawn_" + roomID))
+                playerSpawn = spawn;
 
         gate = null;
        

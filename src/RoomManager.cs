@@ -47,7 +47,7 @@ public class RoomManager : MonoBehaviour
         {
             GameObject monster = Instantiate(monsterPrefab, spawnPoint.transform);
             // Added at runtime, so updatemob sets its fields before its Start runs.
-            GaneshController c=  monster.AddComponent<GaneshController>() as GaneshController;
+            GaneshController c=  monster.AddComponent<GaneshController>();
             manager.updatemob(c);
             nbAliveMonsters++;
         }
